@@ -1,0 +1,5 @@
+namespace RequiredBoundFieldDemo {
+	public partial class _Default {
+		protected global::System.Web.UI.WebControls.GridView sampleGridView;
+	}
+}
