@@ -132,6 +132,20 @@ namespace RequiredBoundFieldDemo.Controls
                 }
             }
         }
+
+        /// <summary>
+        /// Mono's BoundField fills the edit TextBox only when it is alone in the cell; with the
+        /// validators beside it, the TextBox itself is handed to the base to be filled.
+        /// </summary>
+        protected override void OnDataBindField(object sender, EventArgs e)
+        {
+            Control cell = (Control)sender;
+            if (cell.Controls.Count > 1 && cell.Controls[0] is TextBox)
+            {
+                sender = cell.Controls[0];
+            }
+            base.OnDataBindField(sender, e);
+        }
         #endregion
     }
 
