@@ -1,4 +1,4 @@
-<%@ Page Title="Home" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" CodeBehind="_Default.aspx.cs" Inherits="RequiredBoundFieldDemo._Default" %>
+<%@ Page Title="Home" Language="C#" MasterPageFile="~/Site.Master" AutoEventWireup="true" Inherits="RequiredBoundFieldDemo._Default" %>
 <%@ Register TagPrefix="demo" Namespace="RequiredBoundFieldDemo.Controls" Assembly="RequiredBoundFieldDemo" %>
 <asp:Content ID="BodyContent" ContentPlaceHolderID="MainContent" runat="server">
     <asp:GridView ID="sampleGridView" runat="server" AutoGenerateColumns="false" DataKeyNames="Id"

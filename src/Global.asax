@@ -1,1 +1,1 @@
-<%@ Application Codebehind="Global.asax.cs" Inherits="RequiredBoundFieldDemo.Global" Language="C#" %>
+<%@ Application Inherits="RequiredBoundFieldDemo.Global" Language="C#" %>

@@ -2,7 +2,6 @@
 // calls: Debian's Mono can't load the real assembly's metadata. Entities record here which
 // properties changed, and ObjectContext writes those back.
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace System.Data.Objects.DataClasses
 {
@@ -22,28 +21,17 @@ namespace System.Data.Objects.DataClasses
 
     public abstract class StructuralObject
     {
-        // Values as they were before the first reported change, and the properties changed since
-        // the entity was loaded or saved.
-        internal readonly Dictionary<string, object> OriginalValues = new Dictionary<string, object>();
+        // The properties changed since the entity was loaded or saved, and its entity set.
         internal readonly HashSet<string> ChangedProperties = new HashSet<string>();
+        internal string EntitySetName;
 
         protected void ReportPropertyChanging(string property)
         {
-            if (!OriginalValues.ContainsKey(property))
-            {
-                OriginalValues[property] = GetType().GetProperty(property).GetValue(this, null);
-            }
         }
 
         protected void ReportPropertyChanged(string property)
         {
             ChangedProperties.Add(property);
-        }
-
-        internal void AcceptChanges()
-        {
-            OriginalValues.Clear();
-            ChangedProperties.Clear();
         }
 
         public static int SetValidValue(int value)

@@ -17,9 +17,7 @@ namespace System.Data.Objects
         public bool LazyLoadingEnabled { get; set; }
     }
 
-    /// <summary>
-    /// Each enumeration reads the table anew; the entities it yields are tracked by the context.
-    /// </summary>
+    // Each enumeration reads the table anew; the context tracks the entities it yields.
     public class ObjectSet<TEntity> : IEnumerable<TEntity> where TEntity : class
     {
         private readonly ObjectContext _context;
@@ -45,8 +43,8 @@ namespace System.Data.Objects
     public class ObjectContext : IDisposable
     {
         private readonly EntityConnection _connection;
-        private readonly List<KeyValuePair<string, StructuralObject>> _added = new List<KeyValuePair<string, StructuralObject>>();
-        private readonly List<KeyValuePair<string, StructuralObject>> _loaded = new List<KeyValuePair<string, StructuralObject>>();
+        private readonly List<StructuralObject> _added = new List<StructuralObject>();
+        private readonly List<StructuralObject> _loaded = new List<StructuralObject>();
 
         public ObjectContext(string connectionString, string defaultContainerName)
             : this(new EntityConnection(connectionString), defaultContainerName)
@@ -68,7 +66,9 @@ namespace System.Data.Objects
 
         public void AddObject(string entitySetName, object entity)
         {
-            _added.Add(new KeyValuePair<string, StructuralObject>(entitySetName, (StructuralObject)entity));
+            StructuralObject added = (StructuralObject)entity;
+            added.EntitySetName = entitySetName;
+            _added.Add(added);
         }
 
         /// <summary>
@@ -80,17 +80,16 @@ namespace System.Data.Objects
             int written = 0;
             using (DbConnection connection = _connection.OpenStoreConnection())
             {
-                foreach (KeyValuePair<string, StructuralObject> added in _added)
+                foreach (StructuralObject entity in _added)
                 {
-                    PropertyInfo[] columns = Columns(added.Value.GetType());
+                    PropertyInfo[] columns = Columns(entity.GetType());
                     written += Execute(connection,
-                        "INSERT INTO " + added.Key + " (" + string.Join(", ", columns.Select(c => c.Name)) + ") VALUES (" +
+                        "INSERT INTO " + entity.EntitySetName + " (" + string.Join(", ", columns.Select(c => c.Name)) + ") VALUES (" +
                         string.Join(", ", columns.Select((c, i) => "@p" + i)) + ")",
-                        columns.Select(c => c.GetValue(added.Value, null)));
+                        columns.Select(c => c.GetValue(entity, null)));
                 }
-                foreach (KeyValuePair<string, StructuralObject> loaded in _loaded)
+                foreach (StructuralObject entity in _loaded)
                 {
-                    StructuralObject entity = loaded.Value;
                     PropertyInfo[] columns = Columns(entity.GetType());
                     PropertyInfo[] changed = columns.Where(c => entity.ChangedProperties.Contains(c.Name)).ToArray();
                     if (changed.Length == 0)
@@ -98,23 +97,15 @@ namespace System.Data.Objects
                         continue;
                     }
                     PropertyInfo key = columns.First(c => c.GetCustomAttribute<EdmScalarPropertyAttribute>().EntityKeyProperty);
-                    object keyValue;
-                    if (!entity.OriginalValues.TryGetValue(key.Name, out keyValue))
-                    {
-                        keyValue = key.GetValue(entity, null);
-                    }
                     written += Execute(connection,
-                        "UPDATE " + loaded.Key + " SET " + string.Join(", ", changed.Select((c, i) => c.Name + " = @p" + i)) +
+                        "UPDATE " + entity.EntitySetName + " SET " + string.Join(", ", changed.Select((c, i) => c.Name + " = @p" + i)) +
                         " WHERE " + key.Name + " = @p" + changed.Length,
-                        changed.Select(c => c.GetValue(entity, null)).Concat(new[] { keyValue }));
+                        changed.Select(c => c.GetValue(entity, null)).Concat(new[] { key.GetValue(entity, null) }));
                 }
             }
             _loaded.AddRange(_added);
             _added.Clear();
-            foreach (KeyValuePair<string, StructuralObject> loaded in _loaded)
-            {
-                loaded.Value.AcceptChanges();
-            }
+            _loaded.ForEach(entity => entity.ChangedProperties.Clear());
             return written;
         }
 
@@ -142,8 +133,9 @@ namespace System.Data.Objects
                         {
                             columns[i].SetValue(entity, Convert.ChangeType(reader.GetValue(i), columns[i].PropertyType, CultureInfo.InvariantCulture), null);
                         }
-                        entity.AcceptChanges();
-                        _loaded.Add(new KeyValuePair<string, StructuralObject>(entitySetName, entity));
+                        entity.ChangedProperties.Clear();
+                        entity.EntitySetName = entitySetName;
+                        _loaded.Add(entity);
                         entities.Add((TEntity)(object)entity);
                     }
                 }
