@@ -23,20 +23,21 @@ namespace RequiredBoundFieldDemo {
 			// Keys holds Id only if the grid's DataKeyNames includes it; the cast fails when it is
 			// missing.
 			var selectedId = (int)e.Keys["Id"];
-			var entities = new SampleEntities();
-            // FirstOrDefault yields null when the row was deleted meanwhile, and the next line
-            // then throws.
-            var demo = entities.Demoes.FirstOrDefault(i => i.Id == selectedId);
-			demo.RequiredText = Convert.ToString(e.NewValues["RequiredText"]);
-			// Conversion relies on the validators having rejected non-numeric text; text such as
-			// "abc" would throw here.
-			demo.RequiredInteger = Convert.ToInt32(e.NewValues["RequiredInteger"]);
-			demo.RequiredDecimal = Convert.ToDecimal(e.NewValues["RequiredDecimal"]);
-			entities.SaveChanges();
-			sampleGridView.DataSource = entities.Demoes.ToList();
-			// Minus one leaves edit mode, so the rebound grid shows every row read-only.
-			sampleGridView.EditIndex = -1;
-			sampleGridView.DataBind();
+			using (var entities = new SampleEntities()) {
+                // FirstOrDefault yields null when the row was deleted meanwhile, and the next line
+                // then throws.
+                var demo = entities.Demoes.FirstOrDefault(i => i.Id == selectedId);
+				demo.RequiredText = Convert.ToString(e.NewValues["RequiredText"]);
+				// Conversion relies on the validators having rejected non-numeric text; text such as
+				// "abc" would throw here.
+				demo.RequiredInteger = Convert.ToInt32(e.NewValues["RequiredInteger"]);
+				demo.RequiredDecimal = Convert.ToDecimal(e.NewValues["RequiredDecimal"]);
+				entities.SaveChanges();
+				sampleGridView.DataSource = entities.Demoes.ToList();
+				// Minus one leaves edit mode, so the rebound grid shows every row read-only.
+				sampleGridView.EditIndex = -1;
+				sampleGridView.DataBind();
+			}
 		}
 
 		protected void sampleGridView_RowEditing(object sender, GridViewEditEventArgs e) {
